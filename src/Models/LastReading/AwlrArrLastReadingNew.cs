@@ -1,0 +1,15 @@
+namespace MonitoringStation.Models.LastReading
+{
+    public class AwlrArrLastReadingNew
+    {
+        public string? DeviceId { get; set; }
+        public string? DeviceStatus { get; set; } = "Offline";
+        public DateTime? ReadingAt { get; set; }
+        public double? WaterLevel { get; set; }
+        public string? WarningStatus { get; set; }
+        public double? Rainfall { get; set; }
+        public string? Intensity { get; set; }
+        public decimal? RainfallLastHour { get; set; }
+        public int? IntensityLastHour { get; set; }
+    }
+}

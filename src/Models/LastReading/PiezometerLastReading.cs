@@ -1,0 +1,13 @@
+namespace MonitoringStation.Models.LastReading
+{
+    public class PiezometerLastReading
+    {
+        public string? DeviceId { get; set; }
+        public string? DeviceStatus { get; set; } = "Offline";
+        public DateTime ReadingAt { get; set; }
+        public double? WaterLevel { get; set; }
+        public double? WaterLevelSensor { get; set; }
+        public double? ChangeValue { get; set; }
+        public string? ChangeStatus { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+namespace MonitoringStation.Models.LastReading
+{
+    public class WaterQualityLastReading
+    {
+        public string? DeviceId { get; set; }
+        public string? DeviceStatus { get; set; } = "Offline";
+        public DateTime ReadingAt { get; set; }
+        public double? Temperature { get; set; }
+        public double? Ph { get; set; }
+        public double? Orp { get; set; }
+        public double? Turbidity { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using Dapper;
+using MonitoringStation.Helpers;
+using MonitoringStation.Models.VStation;
+using Npgsql;
+using System.ComponentModel.Design;
+
+namespace MonitoringStation.Repository
+{
+    public interface IReadingRepository
+    {
+        public Task<object> GetLastReading(string type, string orgCode);
+    }
+}

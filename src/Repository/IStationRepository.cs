@@ -1,0 +1,15 @@
+using Dapper;
+using MonitoringStation.Helpers;
+using MonitoringStation.Models;
+using MonitoringStation.Models.VStation;
+using Npgsql;
+
+namespace MonitoringStation.Repository
+{
+    public interface IStationRepository
+    {
+        public Task<List<Station>> GetAllStations();
+        public Task<Station> GetById(Guid StationId);
+        public Task<List<Station>> GetByOrganizationCode(string orgCode);
+    }
+}
