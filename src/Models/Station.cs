@@ -70,7 +70,7 @@ namespace MonitoringStation.Models
         public DateTime? LastReadingAt { get; set; }
         /// <summary>
         /// This is a string here but bool? in StationNew, so any conversion between them must be
-        /// written out. GetByOrganizationCode sorts on this value.
+        /// written out.
         /// </summary>
         public string? DeviceStatus { get; set; }
         public string? Username { get; set; }

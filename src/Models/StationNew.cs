@@ -66,10 +66,10 @@ namespace MonitoringStation.Models
         /// These four slots hold the Mongo document classes directly, so they carry the ObjectId
         /// string Id and decimal values.
         /// </summary>
-        public WaterQualityLastReading? WaterQualityLastReading { get; set; }
-        public PiezometerLastReading? PiezometerLastReading { get; set; }
-        public VNotchLastReading? VNotchLastReading { get; set; }
-        public FlowmeterLastReading? FlowmeterLastReading { get; set; }
+        public Mongo.WaterQualityLastReading? WaterQualityLastReading { get; set; }
+        public Mongo.PiezometerLastReading? PiezometerLastReading { get; set; }
+        public Mongo.VNotchLastReading? VNotchLastReading { get; set; }
+        public Mongo.FlowmeterLastReading? FlowmeterLastReading { get; set; }
 
     }
 }

@@ -1,6 +1,5 @@
 using Dapper;
 using MonitoringStation.Helpers;
-using MonitoringStation.Models.VStation;
 using Npgsql;
 using System.ComponentModel.Design;
 

@@ -1,7 +1,6 @@
 using Dapper;
 using MonitoringStation.Helpers;
 using MonitoringStation.Models;
-using MonitoringStation.Models.VStation;
 using Npgsql;
 
 namespace MonitoringStation.Repository

@@ -1,10 +1,7 @@
 using Microsoft.Extensions.Options;
 using MongoDB.Driver;
-using MonitoringStation.Etc;
 using MonitoringStation.Models.LastReading;
 using MonitoringStation.Models;
-using MonitoringStation.Utilitys;
-using Org.OpenAPITools.Models;
 
 namespace MonitoringStation.Repository
 {

@@ -2,11 +2,9 @@
 using MonitoringStation.Data;
 using MonitoringStation.Models.LastReading;
 using MonitoringStation.Models;
-using MonitoringStation.Models.Meteorology;
 using MongoDB.Driver;
 using System.Net.NetworkInformation;
 using System.Linq;
-using MonitoringStation.Models.Threshold;
 using MongoDB.Bson;
 using MonitoringStation.Services;
 using System.Security.Claims;

@@ -105,9 +105,7 @@ namespace MonitoringStation.Repository
                 using (var connection = new NpgsqlConnection(_connectionString))
                 {
 
-                    // Rows are sorted only by DeviceStatus, so the order among rows with equal
-                    // status is not fixed.
-                    string query = $"SELECT * FROM ({QueryHelper.MvStationQuery}) AS \"MvTemp\" WHERE  \"MvTemp\".\"OrganizationCode\" = @OrganizationCode ORDER BY \"MvTemp\".\"DeviceStatus\"";
+                    string query = $"SELECT * FROM ({QueryHelper.MvStationQuery}) AS \"MvTemp\" WHERE  \"MvTemp\".\"OrganizationCode\" = @OrganizationCode";
 
                     // The anonymous property name must match @OrganizationCode. A null orgCode
                     // matches no rows and gives an empty list.

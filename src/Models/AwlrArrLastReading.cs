@@ -1,0 +1,25 @@
+namespace MonitoringStation.Models
+{
+    /// <summary>
+    /// This is a flat water level and rain last-reading row with location fields from BaseModel.
+    /// </summary>
+    public class AwlrArrLastReading : BaseModel
+    {
+        public Guid StationId { get; set; }
+        public string? DeviceId { get; set; }
+        public DateTime ReadingAt { get; set; }
+        public double? WaterLevel { get; set; }
+        public double? WaterLevelSensor { get; set; }
+        public double? WaterLevelElevation { get; set; }
+        public double? Debit { get; set; }
+        public double? ChangeValue { get; set; }
+        public string? ChangeStatus { get; set; }
+        public string? WarningStatus { get; set; }
+        public double? Rainfall { get; set; }
+        public double? RainfallLastHour { get; set; }
+        public int? IntensityLastHour { get; set; }
+        public double? Battery { get; set; }
+        public double? Signal { get; set; }
+
+    }
+}
