@@ -1,5 +1,8 @@
+using MongoDB.Bson.Serialization.Attributes;
+
 namespace MonitoringStation.Models.LastReading
 {
+    [BsonIgnoreExtraElements]
     public class ArrLastReadingNew
     {
         public string? DeviceId { get; set; }

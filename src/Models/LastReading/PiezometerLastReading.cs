@@ -1,5 +1,8 @@
+using MongoDB.Bson.Serialization.Attributes;
+
 namespace MonitoringStation.Models.LastReading
 {
+    [BsonIgnoreExtraElements]
     public class PiezometerLastReading
     {
         public string? DeviceId { get; set; }

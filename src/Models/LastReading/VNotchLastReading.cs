@@ -1,5 +1,8 @@
+using MongoDB.Bson.Serialization.Attributes;
+
 namespace MonitoringStation.Models.LastReading
 {
+    [BsonIgnoreExtraElements]
     public class VNotchLastReading
     {
         public string? DeviceId { get; set; }
