@@ -25,6 +25,7 @@ namespace MonitoringStation.Repository
                 var dataLastWqms = await GetWqmsLastReading();
                 var dataLastPiezo = await GetPiezometerLastReading();
                 var dataLastVnotch = await GetVnotchLastReading();
+                var dataLastFm = await GetFlowmeterLastReading();
 
                 var now = DateTime.Now;
 
@@ -43,6 +44,8 @@ namespace MonitoringStation.Repository
                               from piezo in piezoGroup.DefaultIfEmpty()
                               join vnotch in dataLastVnotch on s.DeviceId equals vnotch.DeviceId into vnotchGroup
                               from vnotch in vnotchGroup.DefaultIfEmpty()
+                              join fm in dataLastFm on s.DeviceId equals fm.DeviceId into fmGroup
+                              from fm in fmGroup.DefaultIfEmpty()
                               select new StationNew
                               {
                                   Id = s.Id,
@@ -93,7 +96,8 @@ namespace MonitoringStation.Repository
                                   AwlrArrLastReading = awlrArr,
                                   WaterQualityLastReading = wqms,
                                   PiezometerLastReading = piezo,
-                                  VNotchLastReading = vnotch
+                                  VNotchLastReading = vnotch,
+                                  FlowmeterLastReading = fm
                               }).ToList();
 
                 return (output.ToList().Where(x => x.OrganizationCode == orgCode)).ToList();

@@ -24,6 +24,7 @@ namespace MonitoringStation.Repository
                 var dataLastPiezo = await GetPiezometerLastReading();
 
                 var dataLastVnotch = await GetVnotchLastReading();
+                var dataLastFm = await GetFlowmeterLastReading();
 
                 var versiDataLastAwlrArr = dataLastAwlrArr.Where(x => x.DeviceId.Equals(deviceId)).FirstOrDefault();
 
@@ -43,6 +44,8 @@ namespace MonitoringStation.Repository
                                              from piezo in piezoGroup.DefaultIfEmpty()
                                              join vnotch in dataLastVnotch on s.DeviceId equals vnotch.DeviceId into vnotchGroup
                                              from vnotch in vnotchGroup.DefaultIfEmpty()
+                                             join fm in dataLastFm on s.DeviceId equals fm.DeviceId into fmGroup
+                                             from fm in fmGroup.DefaultIfEmpty()
                                              select new StationNew
                                              {
 
@@ -98,7 +101,8 @@ namespace MonitoringStation.Repository
                                                  AwlrArrLastReading = awlrArr,
                                                  WaterQualityLastReading = wqms,
                                                  PiezometerLastReading = piezo,
-                                                 VNotchLastReading = vnotch
+                                                 VNotchLastReading = vnotch,
+                                                 FlowmeterLastReading = fm
                                              };
 
                 var result = joinStationLastReading.ToList().Where(x => x.DeviceId == deviceId).FirstOrDefault();

@@ -79,6 +79,7 @@ public class LastReadingTests : IClassFixture<LastReadingFixture>
 
         var devices = data.EnumerateArray().Select(x => x.GetProperty("deviceId").GetString()).Order();
         Assert.Equal(new[] { _fixture.Fresh, _fixture.Flowmeter, _fixture.Stale }.Order(), devices);
+        Assert.Equal(4.5m, Station(data, _fixture.Flowmeter).GetProperty("flowmeterLastReading").GetProperty("flowRate").GetDecimal());
     }
 
     [Fact]
@@ -89,11 +90,13 @@ public class LastReadingTests : IClassFixture<LastReadingFixture>
 
         var data = await TestData.Data(await client.GetAsync($"/LastReading/Device/{_fixture.Other}"));
         var unknown = await TestData.Data(await client.GetAsync($"/LastReading/Device/{TestData.NewCode()}"));
+        var flowmeter = await TestData.Data(await client.GetAsync($"/LastReading/Device/{_fixture.Flowmeter}"));
 
         Assert.Equal(_fixture.OtherCode, data.GetProperty("organizationCode").GetString());
         Assert.True(data.GetProperty("deviceStatus").GetBoolean());
         Assert.Equal(3, data.GetProperty("awlrLastReading").GetProperty("waterLevel").GetDouble());
         Assert.Equal(JsonValueKind.Null, unknown.ValueKind);
+        Assert.Equal(4.5m, flowmeter.GetProperty("flowmeterLastReading").GetProperty("flowRate").GetDecimal());
     }
 
     [Fact]
