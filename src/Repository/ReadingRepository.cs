@@ -44,7 +44,7 @@ namespace MonitoringStation.Repository
             {
                 using (var connection = new NpgsqlConnection(_connectionString))
                 {
-                     string query = @$"SELECT *,org.""Name"" AS ""BalaiName""  FROM ""{_baseData[type]}"" AS tbl
+                     string query = @$"SELECT *,org.""Name"" AS ""BalaiName""  FROM ""{_baseData.GetValueOrDefault(type ?? "")}"" AS tbl
                                         JOIN ""Stations"" AS s ON tbl.""StationId"" = s.""Id""
                                         JOIN ""Organizations"" AS org on s.""OrganizationCode"" = org.""Code""
                                         WHERE org.""Code"" = @OrganizationCode AND s.""Type"" = @Type

@@ -88,6 +88,8 @@ public class StationTests : IClassFixture<WebApplicationFactory<Program>>
         Assert.Equal(awlr, row.StationId);
         Assert.Equal(1.5, row.WaterLevel);
         Assert.Equal("Balai " + orgCode, row.BalaiName);
+        Assert.Equal("", await repository.GetLastReading(null!, orgCode));
+        Assert.Equal("", await repository.GetLastReading("FLOWMETER", orgCode));
     }
 
     [Fact]
