@@ -7,7 +7,7 @@ namespace MonitoringStation.Helpers
         public static string getvalue(string variable)
         {
             var filepath = AppContext.BaseDirectory;
-            var configBuilder = new ConfigurationBuilder().SetBasePath(filepath).AddJsonFile("appsettings.json", optional: true, reloadOnChange: true).Build();
+            var configBuilder = new ConfigurationBuilder().SetBasePath(filepath).AddJsonFile("appsettings.json", optional: true, reloadOnChange: false).Build();
             return configBuilder.GetValue<string>(variable);
         }
 

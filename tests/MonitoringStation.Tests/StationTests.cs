@@ -102,5 +102,10 @@ public class StationTests : IClassFixture<WebApplicationFactory<Program>>
 
         Assert.Equal(HttpStatusCode.Unauthorized, without.StatusCode);
         Assert.Equal(HttpStatusCode.Unauthorized, wrong.StatusCode);
+        client.DefaultRequestHeaders.Authorization = TestData.Credentials();
+        for (var i = 0; i < 100; i++)
+        {
+            Assert.Equal(HttpStatusCode.OK, (await client.GetAsync("/LastReading/Device/BWS1")).StatusCode);
+        }
     }
 }
