@@ -23,7 +23,7 @@ public partial class LastReadingMongoDbRepository : ILastReadingMongoDbRepositor
                var dataLastWqms = await GetWqmsLastReading();
                var dataLastPiezo = await GetPiezometerLastReading();
                var dataLastVnotch = await GetVnotchLastReading();
-               var x = await GetFlowmeterLastReading();
+               var dataLastFm = await GetFlowmeterLastReading();
                var now = DateTime.Now;
                var mergedMultiple = from s in dataStations
                                    join awlr in dataLastAwlr on s.DeviceId equals awlr.DeviceId into awlrGroup
@@ -36,7 +36,7 @@ public partial class LastReadingMongoDbRepository : ILastReadingMongoDbRepositor
                                    from awlrArr in awlrArrGroup.DefaultIfEmpty()
                                    join wqms in dataLastWqms on s.DeviceId equals wqms.DeviceId into wqmsGroup
                                    from wqms in wqmsGroup.DefaultIfEmpty()
-                                   join fm in x on s.DeviceId equals fm.DeviceId into fmGroup
+                                   join fm in dataLastFm on s.DeviceId equals fm.DeviceId into fmGroup
                                    from fm in fmGroup.DefaultIfEmpty()
                                    join piezo in dataLastPiezo on s.DeviceId equals piezo.DeviceId into piezoGroup
                                    from piezo in piezoGroup.DefaultIfEmpty()
@@ -86,10 +86,10 @@ public partial class LastReadingMongoDbRepository : ILastReadingMongoDbRepositor
 
                                         DeviceStatus = s.StationType switch
                                         {
-                                             "AWLR" when awlr != null => IsDiviceActive2( (DateTime?)now,  awlr),
-                                             "ARR" when arr != null => IsDiviceActive2( (DateTime?)now,  arr),
-                                             "AWS" when aws != null => IsDiviceActive2( (DateTime?)now,  aws),
-                                             "AWLR_ARR" when awlrArr != null => IsDiviceActive2((DateTime?)now,  awlrArr),
+                                             "AWLR" when awlr != null => IsDeviceActive(now, awlr),
+                                             "ARR" when arr != null => IsDeviceActive(now, arr),
+                                             "AWS" when aws != null => IsDeviceActive(now, aws),
+                                             "AWLR_ARR" when awlrArr != null => IsDeviceActive(now, awlrArr),
                                              _ => false,
                                         },
                                         AwlrLastReading = awlr,

@@ -89,10 +89,10 @@ namespace MonitoringStation.Repository
                                                  UnitSensorPiezo = s.UnitSensorPiezo,
                                                  DeviceStatus = s.StationType switch
                                                  {
-                                                     "AWLR" => awlr == null ? false : IsDiviceActive2(now, awlr),
-                                                     "ARR" => arr == null ? false : IsDiviceActive2(now, arr),
-                                                     "AWS" => aws == null ? false : IsDiviceActive2(now, aws),
-                                                     "AWLR_ARR" => awlrArr == null ? false : IsDiviceActive2(now, awlrArr),
+                                                     "AWLR" => awlr == null ? false : IsDeviceActive(now, awlr),
+                                                     "ARR" => arr == null ? false : IsDeviceActive(now, arr),
+                                                     "AWS" => aws == null ? false : IsDeviceActive(now, aws),
+                                                     "AWLR_ARR" => awlrArr == null ? false : IsDeviceActive(now, awlrArr),
                                                      _ => false,
                                                  },
                                                  AwlrLastReading = awlr,

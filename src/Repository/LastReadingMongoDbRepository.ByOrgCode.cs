@@ -86,10 +86,10 @@ namespace MonitoringStation.Repository
                                   HeightMercu = s.HeightMercu,
                                   UnitDisplayPiezo = s.UnitDisplayPiezo,
                                   UnitSensorPiezo = s.UnitSensorPiezo,
-                                  DeviceStatus = s.StationType == "AWLR" ? awlr != null?IsDiviceActive2(now, awlr): false :
-                                  s.StationType == "ARR"? arr != null ? IsDiviceActive2(now, arr): false :
-                                  s.StationType == "AWS"? aws != null ? IsDiviceActive2(now, aws): false :
-                                  s.StationType == "AWLR_ARR"? awlrArr != null? IsDiviceActive2(now, awlrArr): false : false,
+                                  DeviceStatus = s.StationType == "AWLR" ? awlr != null?IsDeviceActive(now, awlr): false :
+                                  s.StationType == "ARR"? arr != null ? IsDeviceActive(now, arr): false :
+                                  s.StationType == "AWS"? aws != null ? IsDeviceActive(now, aws): false :
+                                  s.StationType == "AWLR_ARR"? awlrArr != null? IsDeviceActive(now, awlrArr): false : false,
                                   AwlrLastReading = awlr,
                                   ArrLastReading = arr,
                                   AwsLastReading = aws,

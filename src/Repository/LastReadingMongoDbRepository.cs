@@ -127,7 +127,7 @@ public partial class LastReadingMongoDbRepository : ILastReadingMongoDbRepositor
 
     // A device is active when its last reading lies no more than one hour before now. The driver
     // hands dates back in UTC, so both sides are compared in UTC.
-    private static bool IsDiviceActive2(DateTime? now, object reading)
+    private static bool IsDeviceActive(DateTime now, object reading)
     {
         DateTime? readingAt = reading switch
         {
@@ -137,7 +137,6 @@ public partial class LastReadingMongoDbRepository : ILastReadingMongoDbRepositor
             AwlrArrLastReadingNew awlrArr => awlrArr.ReadingAt,
             _ => null,
         };
-        return now.HasValue && readingAt.HasValue
-            && now.Value.ToUniversalTime() - readingAt.Value.ToUniversalTime() <= TimeSpan.FromHours(1);
+        return readingAt.HasValue && now.ToUniversalTime() - readingAt.Value.ToUniversalTime() <= TimeSpan.FromHours(1);
     }
 }
