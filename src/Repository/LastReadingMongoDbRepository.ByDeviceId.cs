@@ -26,8 +26,6 @@ namespace MonitoringStation.Repository
                 var dataLastVnotch = await GetVnotchLastReading();
                 var dataLastFm = await GetFlowmeterLastReading();
 
-                var versiDataLastAwlrArr = dataLastAwlrArr.Where(x => x.DeviceId.Equals(deviceId)).FirstOrDefault();
-
                 var now = DateTime.Now;
                 var joinStationLastReading = from s in dataStations
                                              join awlr in dataLastAwlr on s.DeviceId equals awlr.DeviceId into awlrGroup
@@ -105,9 +103,7 @@ namespace MonitoringStation.Repository
                                                  FlowmeterLastReading = fm
                                              };
 
-                var result = joinStationLastReading.ToList().Where(x => x.DeviceId == deviceId).FirstOrDefault();
-
-                return result;
+                return joinStationLastReading.Where(x => x.DeviceId == deviceId).FirstOrDefault();
             }
             catch (Exception)
             {

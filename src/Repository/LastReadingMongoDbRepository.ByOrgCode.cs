@@ -100,7 +100,7 @@ namespace MonitoringStation.Repository
                                   FlowmeterLastReading = fm
                               }).ToList();
 
-                return (output.ToList().Where(x => x.OrganizationCode == orgCode)).ToList();
+                return output.Where(x => x.OrganizationCode == orgCode).ToList();
             }
 			catch (Exception)
 			{
