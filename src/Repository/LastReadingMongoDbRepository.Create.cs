@@ -19,8 +19,8 @@ namespace MonitoringStation.Repository
             IMongoCollection<ArrLastReadingNew> lastReadingCollection = _dbContext.ArrLastReading;
 
             FilterDefinition<ArrLastReadingNew> filter = Builders<ArrLastReadingNew>.Filter.Eq("DeviceId", arr.DeviceId);
-            var finId = await lastReadingCollection.Find(filter).Limit(1).ToListAsync();
-            if (finId.Count == 0)
+            var existing = await lastReadingCollection.Find(filter).Limit(1).ToListAsync();
+            if (existing.Count == 0)
             {
                 await lastReadingCollection.InsertOneAsync(arr);
             }
@@ -38,8 +38,8 @@ namespace MonitoringStation.Repository
 
             IMongoCollection<AwsLastReadingNew> lastReadingCollection = _dbContext.AwsLastReading;
             FilterDefinition<AwsLastReadingNew> filter = Builders<AwsLastReadingNew>.Filter.Eq("DeviceId", aws.DeviceId);
-            var finId = await lastReadingCollection.Find(filter).Limit(1).ToListAsync();
-            if (finId.Count == 0)
+            var existing = await lastReadingCollection.Find(filter).Limit(1).ToListAsync();
+            if (existing.Count == 0)
             {
                 await lastReadingCollection.InsertOneAsync(aws);
                 return null;
@@ -57,8 +57,8 @@ namespace MonitoringStation.Repository
             }
             IMongoCollection<AwlrArrLastReadingNew> lastReadingCollection = _dbContext.AwlrArrLastReading;
             FilterDefinition<AwlrArrLastReadingNew> filter = Builders<AwlrArrLastReadingNew>.Filter.Eq("DeviceId", awlrArr.DeviceId);
-            var finId = await lastReadingCollection.Find(filter).Limit(1).ToListAsync();
-            if (finId.Count == 0)
+            var existing = await lastReadingCollection.Find(filter).Limit(1).ToListAsync();
+            if (existing.Count == 0)
             {
                 await lastReadingCollection.InsertOneAsync(awlrArr);
                 return null;
@@ -76,8 +76,8 @@ namespace MonitoringStation.Repository
             }
             IMongoCollection<WaterQualityLastReading> lastReadingCollection = _dbContext.WqmsLastReading;
             FilterDefinition<WaterQualityLastReading> filter = Builders<WaterQualityLastReading>.Filter.Eq("DeviceId", wqms.DeviceId);
-            var finId = await lastReadingCollection.Find(filter).Limit(1).ToListAsync();
-            if (finId.Count == 0)
+            var existing = await lastReadingCollection.Find(filter).Limit(1).ToListAsync();
+            if (existing.Count == 0)
             {
                 await lastReadingCollection.InsertOneAsync(wqms);
                 return null;
@@ -95,8 +95,8 @@ namespace MonitoringStation.Repository
             }
             IMongoCollection<FlowmeterLastReading> lastReadingCollection = _dbContext.FlowmeterLastReading;
             FilterDefinition<FlowmeterLastReading> filter = Builders<FlowmeterLastReading>.Filter.Eq("DeviceId", fm.DeviceId);
-            var finId = await lastReadingCollection.Find(filter).Limit(1).ToListAsync();
-            if (finId.Count == 0)
+            var existing = await lastReadingCollection.Find(filter).Limit(1).ToListAsync();
+            if (existing.Count == 0)
             {
                 await lastReadingCollection.InsertOneAsync(fm);
             }
@@ -114,8 +114,8 @@ namespace MonitoringStation.Repository
 
             IMongoCollection<PiezometerLastReading> lastReadingCollection = _dbContext.PiezometerLastReading;
             FilterDefinition<PiezometerLastReading> filter = Builders<PiezometerLastReading>.Filter.Eq("DeviceId", piezo.DeviceId);
-            var finId = await lastReadingCollection.Find(filter).Limit(1).ToListAsync();
-            if (finId.Count == 0)
+            var existing = await lastReadingCollection.Find(filter).Limit(1).ToListAsync();
+            if (existing.Count == 0)
             {
                 await lastReadingCollection.InsertOneAsync(piezo);
             }
@@ -133,8 +133,8 @@ namespace MonitoringStation.Repository
 
             IMongoCollection<VNotchLastReading> lastReadingCollection = _dbContext.VNotchLastReading;
             FilterDefinition<VNotchLastReading> filter = Builders<VNotchLastReading>.Filter.Eq("DeviceId", vnotch.DeviceId);
-            var finId = await lastReadingCollection.Find(filter).Limit(1).ToListAsync();
-            if (finId.Count == 0)
+            var existing = await lastReadingCollection.Find(filter).Limit(1).ToListAsync();
+            if (existing.Count == 0)
             {
                 await lastReadingCollection.InsertOneAsync(vnotch);
             }

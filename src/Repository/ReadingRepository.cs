@@ -8,7 +8,7 @@ namespace MonitoringStation.Repository
     public class ReadingRepository : IReadingRepository
     {
         private readonly string _connectionString;
-        private Dictionary<string, string> _baseData = new()
+        private Dictionary<string, string> _tableNames = new()
         {
             {"AWLR", "AwlrLastReadings"},
             {"ARR", "ArrLastReadings"},
@@ -44,7 +44,7 @@ namespace MonitoringStation.Repository
             {
                 using (var connection = new NpgsqlConnection(_connectionString))
                 {
-                     string query = @$"SELECT *,org.""Name"" AS ""BalaiName""  FROM ""{_baseData.GetValueOrDefault(type ?? "")}"" AS tbl
+                     string query = @$"SELECT *,org.""Name"" AS ""BalaiName""  FROM ""{_tableNames.GetValueOrDefault(type ?? "")}"" AS tbl
                                         JOIN ""Stations"" AS s ON tbl.""StationId"" = s.""Id""
                                         JOIN ""Organizations"" AS org on s.""OrganizationCode"" = org.""Code""
                                         WHERE org.""Code"" = @OrganizationCode AND s.""Type"" = @Type
